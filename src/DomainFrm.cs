@@ -376,6 +376,12 @@ namespace TorbeNor
                 return;
             }
 
+            // The progress window exists before the workers start, since each of them updates it.
+            ProgrsFrm = new ProgressFrm(this.correct_sentences_num, false);
+            ProgrsFrm.label4.Text = "学科判断";
+            ProgrsFrm.skinButton1.Visible = false;
+            ProgrsFrm.skinButton2.Visible = false;
+
             int thrnum = int.Parse(str_thrnum);
             Thread[] childThread = new Thread[thrnum];
             for (i = 0; i < thrnum; i++)
@@ -384,10 +390,6 @@ namespace TorbeNor
                 childThread[i].Start();
             }
 
-            ProgrsFrm = new ProgressFrm(this.correct_sentences_num, false);
-            ProgrsFrm.label4.Text = "学科判断";
-            ProgrsFrm.skinButton1.Visible = false;
-            ProgrsFrm.skinButton2.Visible = false;
             // This blocks until the progress window closes. The tally is read only after that.
             ProgrsFrm.ShowDialog();
 
