@@ -53,7 +53,10 @@ namespace TorbeNor
         /// <summary>专业领域: the subject settings dialog.</summary>
         public void button1_Click(object sender, EventArgs e)
         {
-            new DomainFrm().ShowDialog();
+            using (DomainFrm frm = new DomainFrm())
+            {
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>错误列表: shows the error list pane, refreshing it when it is shown again.</summary>
