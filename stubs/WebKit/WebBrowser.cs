@@ -124,22 +124,14 @@ namespace Mono.WebKit
             {
                 case "Go": browser.Go((string)args[0]); break;
                 case "GetElementById": result = Wrap(element.DescendantsAndSelf().FirstOrDefault(e => (string)e.Attribute("id") == (string)args[0])); break;
-                case "get_DocumentElement": result = Wrap(element); break;
                 case "GetElementsByTagName": result = Wrap(element.Descendants((string)args[0]).ToArray()); break;
                 case "get_Children": result = Wrap(element.Elements().ToArray()); break;
-                case "get_Count": result = list.Length; break;
-                case "get_Item": result = Wrap(list[(int)args[0]]); break;
                 case "GetEnumerator": result = list.Select(Wrap).ToArray().GetEnumerator(); break;
-                case "get_TagName": result = element.Name.LocalName.ToUpper(); break;
-                case "GetAttribute": result = (string)element.Attribute((string)args[0]) ?? ""; break;
                 case "get_InnerText": result = element.Value; break;
-                case "get_OuterHTML": result = element.ToString(SaveOptions.DisableFormatting); break;
                 case "get_Style": result = (string)element.Attribute("style") ?? ""; break;
                 case "set_InnerText": element.Value = (string)args[0]; break;
                 case "set_Style": element.SetAttributeValue("style", args[0]); break;
                 case "set_OuterHTML": element.ReplaceWith(XElement.Parse("<x>" + args[0] + "</x>").Nodes()); break;
-                case "GetHashCode": result = node == null ? 0 : node.GetHashCode(); break;
-                case "Equals": result = args[0] is IElement && RemotingServices.GetRealProxy(args[0]) is Dom other && other.node == node; break;
                 default:
                     Type type = ((MethodInfo)call.MethodBase).ReturnType;
                     result = type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
