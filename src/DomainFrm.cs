@@ -196,9 +196,9 @@ namespace TorbeNor
             this.treeView1.ExpandAll();
             foreach (TreeNode treeNode in this.treeView1.Nodes)
             {
-                // This is a substring match on the tag, so any separator works: "A','D" and "A|D"
-                // both check A and D.
-                if (domain_str.Contains(treeNode.Tag.ToString()))
+                // The string is split at either separator, so "A','D" and "A|D" both check A and
+                // D, and a tag must match a whole entry ("TP" does not check "T").
+                if (domain_str.Split(new string[] { "','", "|" }, StringSplitOptions.None).Contains(treeNode.Tag.ToString()))
                 {
                     treeNode.Checked = true;
                     treeNode.BackColor = Color.FromArgb(239, 108, 40);

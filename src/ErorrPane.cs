@@ -27,12 +27,12 @@ namespace TorbeNor
             RefreshErrorTab();
         }
         /// <summary>
-        /// Escapes only &lt;, &gt; and the double quote before text goes into row markup that is
+        /// Escapes &amp;, &lt;, &gt; and the double quote before text goes into row markup that is
         /// later reparsed as XML.
         /// </summary>
         private string ReplaceSpecialXmlWords(string xml_str)
         {
-            return xml_str.Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
+            return xml_str.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
         }
         private void ErorrPane_Paint(object sender, PaintEventArgs e)
         {
@@ -89,10 +89,10 @@ namespace TorbeNor
                                 XmlNode same_item_xml = xml_doc.SelectSingleNode("/config/tr/td[@id='" + Globals.ThisAddIn.GetMD5(item.Range.Text + "_" + suggestion) + "']");
                                 if (same_item_xml != null)
                                 {
-                                    // Strips the parentheses and the word to leave the count.
-                                    // "abc(3)" gives "3" and becomes 4, while "abc" gives "" and
-                                    // becomes 2.
-                                    string same_item_count = same_item_xml.InnerText.Replace("(", "").Replace(")", "").Replace(item.Range.Text, "");
+                                    // Cuts the word off the front and strips the parentheses to
+                                    // leave the count. "abc(3)" gives "3" and becomes 4, while
+                                    // "abc" gives "" and becomes 2.
+                                    string same_item_count = same_item_xml.InnerText.Substring(item.Range.Text.Length).Replace("(", "").Replace(")", "");
                                     if (same_item_count != "")
                                     {
                                         int tmp_count = int.Parse(same_item_count) + 1;
@@ -218,7 +218,7 @@ namespace TorbeNor
                             XmlNode same_item_xml = xml_doc.SelectSingleNode("/config/tr/td[@id='" + Globals.ThisAddIn.GetMD5(error_word + "_" + suggestion) + "']");
                             if (same_item_xml != null)
                             {
-                                string same_item_count = same_item_xml.InnerText.Replace("(", "").Replace(")", "").Replace(error_word, "");
+                                string same_item_count = same_item_xml.InnerText.Substring(error_word.Length).Replace("(", "").Replace(")", "");
                                 if (same_item_count != "")
                                 {
                                     int tmp_count = int.Parse(same_item_count) + 1;

@@ -39,6 +39,10 @@ namespace Tests
             Assert.Same(pane, Globals.ThisAddIn.CustomTaskPanes.Single().Control);
             Assert.Equal(new[] { "错词增涨(2)增长", "敏感词依法依照法律", "疑词独力独立" }, Rows(pane));
             Assert.Equal("错词2处", Text(pane, "all_error_count"));
+
+            AddIn.Open("[text]\nR&D与R&D\n[bookmarks]\nTermCorrect1 0 3\nTermCorrect2 4 7\n[properties]\nTermCorrect1=R&D,研发,0,错词\nTermCorrect2=R&D,研发,4,错词\n");
+            Globals.Ribbons.Ribbon1.button2_Click(null, null);
+            Assert.Equal(new[] { "错词R&D(2)研发" }, Rows((ErorrPane)Globals.ThisAddIn.CustomTaskPanes.Single().Control));
         }
 
         [Fact]
