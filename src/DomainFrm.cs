@@ -191,14 +191,12 @@ namespace TorbeNor
                 button1.Enabled = true;
             }
 
-            string domain_str = domains_str;
-
             this.treeView1.ExpandAll();
             foreach (TreeNode treeNode in this.treeView1.Nodes)
             {
                 // The string is split at either separator, so "A','D" and "A|D" both check A and
                 // D, and a tag must match a whole entry ("TP" does not check "T").
-                if (domain_str.Split(new string[] { "','", "|" }, StringSplitOptions.None).Contains(treeNode.Tag.ToString()))
+                if (domains_str.Split(new string[] { "','", "|" }, StringSplitOptions.None).Contains(treeNode.Tag.ToString()))
                 {
                     treeNode.Checked = true;
                     treeNode.BackColor = Color.FromArgb(239, 108, 40);
@@ -349,7 +347,6 @@ namespace TorbeNor
             // The start is captured because workers move the selection onto each sentence; the
             // caret is put back there at the end.
             int sstart = Globals.ThisAddIn.Application.Selection.Start;
-            int send = Globals.ThisAddIn.Application.Selection.End;
             start_time = DateTime.Now;
             this.lockobject = new object();
 
@@ -501,7 +498,7 @@ namespace TorbeNor
                         }
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
 
                 }

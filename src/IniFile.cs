@@ -32,7 +32,7 @@ namespace TorbeNor
             // Values longer than 254 characters come back truncated. A missing key or file yields
             // "", and the result is trimmed.
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(section, key, "", temp, 255, path);
+            GetPrivateProfileString(section, key, "", temp, 255, path);
             return temp.ToString().Trim();
         }
     }
