@@ -125,7 +125,7 @@ namespace TorbeNor
                             }
                             else
                             {
-                                html += Environment.NewLine + Resource.error_item.Replace("error_type", error_type).Replace("error_word", ReplaceSpecialXmlWords(item.Range.Text)).Replace("suggestion", ReplaceSpecialXmlWords((suggestion))).Replace("error_id", ReplaceSpecialXmlWords(Globals.ThisAddIn.GetMD5(item.Range.Text + "_" + suggestion))).Replace("contrl_id", item.Name);
+                                html += Environment.NewLine + Resource.error_item.Replace("error_type", error_type).Replace("error_word", ReplaceSpecialXmlWords(item.Range.Text)).Replace("suggestion", ReplaceSpecialXmlWords(suggestion)).Replace("error_id", ReplaceSpecialXmlWords(Globals.ThisAddIn.GetMD5(item.Range.Text + "_" + suggestion))).Replace("contrl_id", item.Name);
                             }
                         }
 
@@ -244,7 +244,7 @@ namespace TorbeNor
                         }
                         else
                         {
-                            html += Environment.NewLine + Resource.error_item.Replace("error_type", error_type).Replace("error_word", ReplaceSpecialXmlWords(error_word)).Replace("suggestion", ReplaceSpecialXmlWords((suggestion))).Replace("error_id", ReplaceSpecialXmlWords(Globals.ThisAddIn.GetMD5(error_word + "_" + suggestion))).Replace("contrl_id", "");
+                            html += Environment.NewLine + Resource.error_item.Replace("error_type", error_type).Replace("error_word", ReplaceSpecialXmlWords(error_word)).Replace("suggestion", ReplaceSpecialXmlWords(suggestion)).Replace("error_id", ReplaceSpecialXmlWords(Globals.ThisAddIn.GetMD5(error_word + "_" + suggestion))).Replace("contrl_id", "");
                         }
                         // Here the cancel check comes before the message pump, so a close is seen
                         // one entry later.
