@@ -44,7 +44,7 @@ namespace TorbeNor
         /// <summary>Sends an HTTP request (with postData as a form body, if any) and returns the reply body.</summary>
         public string GetGeneralContent(string url, string method, string postData = null)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            WebRequest request = WebRequest.Create(url);
             request.Method = method;
             if (postData != null)
             {
